@@ -282,7 +282,7 @@ namespace DBUtility
 			parameters[0].Value = Ei_EqID;
             parameters[1].Value = Ei_addr;
             parameters[2].Value = Ei_ItemID;
-            parameters[3].Value = Ei_IuID;
+            parameters[3].Value = (object)Ei_IuID ?? DBNull.Value;
             parameters[4].Value = Ei_Number;
             parameters[5].Value = Ei_MinValue;
             parameters[6].Value = Ei_MaxValue;
@@ -322,7 +322,7 @@ namespace DBUtility
 					new SqlParameter("@Ei_ItemID", SqlDbType.Int,4)};
             parameters[0].Value = itemId;
 		    parameters[1].Value = Ei_addr;
-			parameters[2].Value = Ei_IuID;
+			parameters[2].Value = (object)Ei_IuID ?? DBNull.Value;
 			parameters[3].Value = Ei_Number;
 			parameters[4].Value = Ei_MinValue;
 			parameters[5].Value = Ei_MaxValue;

@@ -178,8 +178,7 @@ namespace DBUtility
                     new SqlParameter("@MI_SampleFrom", SqlDbType.NVarChar,50)
                     };
 			parameters[0].Value = MI_ItemID;
-			// A null MI_IuID leaves this parameter's Value null.
-			parameters[1].Value = MI_IuID;
+			parameters[1].Value = (object)MI_IuID ?? DBNull.Value;
 			parameters[2].Value = MI_Addr;
 			parameters[3].Value = MI_MinArea;
 			parameters[4].Value = MI_MaxArea;
@@ -225,7 +224,7 @@ namespace DBUtility
                     new SqlParameter("@MI_SampleFrom", SqlDbType.NVarChar,50)
                     };
 			parameters[0].Value = MI_ItemID;
-			parameters[1].Value = MI_IuID;
+			parameters[1].Value = (object)MI_IuID ?? DBNull.Value;
 			parameters[2].Value = MI_Addr;
 			parameters[3].Value = MI_MinArea;
 			parameters[4].Value = MI_MaxArea;

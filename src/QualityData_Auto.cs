@@ -33,12 +33,13 @@ namespace DBUtility
         public OrderFromEn OrderFrom { get; set; }
 
         /// <summary>
-        /// Builds a QualityData_HD from this reading. Rd_ItemID and ActionToDo are not assigned
-        /// here, so the result keeps their default values.
+        /// Builds a QualityData_HD from this reading, with every field copied.
         /// </summary>
         public QualityData_HD CopyToHD()
         {
             QualityData_HD hd = new QualityData_HD();
+            hd.Rd_ItemID = this.Rd_ItemID;
+            hd.ActionToDo = this.ActionToDo;
             hd.Rd_Data = this.Rd_Data;
             hd.MeasureGuid = this.MeasureGuid;
             hd.OrderFrom = OrderFrom;

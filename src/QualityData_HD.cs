@@ -33,12 +33,13 @@ namespace DBUtility
         public OrderFromEn OrderFrom { get; set; }
 
         /// <summary>
-        /// Builds a QualityData_Auto from this reading. Rd_ItemID and ActionToDo are not assigned
-        /// here, so the result keeps their default values.
+        /// Builds a QualityData_Auto from this reading, with every field copied.
         /// </summary>
         public QualityData_Auto CopyToAuto()
         {
             QualityData_Auto hd = new QualityData_Auto();
+            hd.Rd_ItemID = this.Rd_ItemID;
+            hd.ActionToDo = this.ActionToDo;
             hd.Rd_Data = this.Rd_Data;
             hd.MeasureGuid = this.MeasureGuid;
             hd.OrderFrom = OrderFrom;

@@ -74,6 +74,7 @@ namespace SqlServerStandIn
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         void Serve(TcpClient client)
