@@ -500,7 +500,7 @@ namespace SqlServerStandIn
         /// Turns the T-SQL forms that the library sends into SQLite: select top N, @@IDENTITY, getdate(),
         /// select-list items 'name = expr', and int identity(1,1) primary key.
         /// </summary>
-        public static string Translate(string sql)
+        static string Translate(string sql)
         {
             StringBuilder sb = new StringBuilder();
             int i = 0;
@@ -632,7 +632,7 @@ namespace SqlServerStandIn
         }
 
         /// <summary>Statements split at ';' outside strings and names; blank ones dropped.</summary>
-        public static List<string> SplitStatements(string sql)
+        static List<string> SplitStatements(string sql)
         {
             List<string> statements = new List<string>();
             int start = 0, i = 0;
