@@ -231,41 +231,30 @@ namespace SqlServerStandIn
         static object ReadValue(BinaryReader r)
         {
             byte type = r.ReadByte();
-            switch (type)
+            if (type == 0x26 || type == 0x6D || type == 0x68 || type == 0x6F)
             {
-                case 0x26: // INTN
-                    {
-                        r.ReadByte();
-                        int length = r.ReadByte();
-                        if (length == 0) return DBNull.Value;
+                // INTN, FLTN, BITN, DATETIMN: max length, then length (0: NULL) and the value
+                r.ReadByte();
+                int length = r.ReadByte();
+                if (length == 0) return DBNull.Value;
+                switch (type)
+                {
+                    case 0x26:
                         if (length == 1) return (long)r.ReadByte();
                         if (length == 2) return (long)r.ReadInt16();
                         if (length == 4) return (long)r.ReadInt32();
                         return r.ReadInt64();
-                    }
-                case 0x6D: // FLTN
-                    {
-                        r.ReadByte();
-                        int length = r.ReadByte();
-                        if (length == 0) return DBNull.Value;
+                    case 0x6D:
                         return length == 4 ? (double)r.ReadSingle() : r.ReadDouble();
-                    }
-                case 0x68: // BITN
-                    {
-                        r.ReadByte();
-                        int length = r.ReadByte();
-                        if (length == 0) return DBNull.Value;
+                    case 0x68:
                         return r.ReadByte() != 0 ? 1L : 0L;
-                    }
-                case 0x6F: // DATETIMN
-                    {
-                        r.ReadByte();
-                        int length = r.ReadByte();
-                        if (length == 0) return DBNull.Value;
+                    default:
                         DateTime dt = BaseDate.AddDays(r.ReadInt32());
-                        dt = dt.AddMilliseconds(Math.Round(r.ReadUInt32() * 10 / 3.0));
-                        return FormatDate(dt);
-                    }
+                        return FormatDate(dt.AddMilliseconds(Math.Round(r.ReadUInt32() * 10 / 3.0)));
+                }
+            }
+            switch (type)
+            {
                 case 0xE7: // NVARCHAR
                 case 0xA7: // BIGVARCHAR
                     {
