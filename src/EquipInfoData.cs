@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Data.SqlClient;
+using System.Globalization;
 using DBUtility;//Please add references
 namespace DBUtility
 {
@@ -78,7 +79,7 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["Ed_Data"] != null && ds.Tables[0].Rows[0]["Ed_Data"].ToString() != "")
                 {
-                    Ed_Data = decimal.Parse(ds.Tables[0].Rows[0]["Ed_Data"].ToString());
+                    Ed_Data = decimal.Parse(ds.Tables[0].Rows[0]["Ed_Data"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ed_Upload"] != null && ds.Tables[0].Rows[0]["Ed_Upload"].ToString() != "")
                 {
@@ -225,7 +226,7 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["Ed_Data"] != null && ds.Tables[0].Rows[0]["Ed_Data"].ToString() != "")
                 {
-                    model.Ed_Data = decimal.Parse(ds.Tables[0].Rows[0]["Ed_Data"].ToString());
+                    model.Ed_Data = decimal.Parse(ds.Tables[0].Rows[0]["Ed_Data"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ed_Upload"] != null && ds.Tables[0].Rows[0]["Ed_Upload"].ToString() != "")
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Data.SqlClient;
+using System.Globalization;
 using DBUtility;//Please add references
 namespace DBUtility
 {
@@ -104,7 +105,7 @@ namespace DBUtility
 
         public EquipItem Copy()
         {
-            return new EquipItem(this._ei_eqid, this._ei_itemid);
+            return (EquipItem)this.MemberwiseClone();
         }
 
 		#endregion Model
@@ -151,11 +152,11 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MinValue"] != null && ds.Tables[0].Rows[0]["Ei_MinValue"].ToString() != "")
                 {
-                    this.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString());
+                    this.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MaxValue"] != null && ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString() != "")
                 {
-                    this.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString());
+                    this.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_RegisterUp"] != null && ds.Tables[0].Rows[0]["Ei_RegisterUp"].ToString() != "")
                 {
@@ -209,11 +210,11 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MinValue"] != null && ds.Tables[0].Rows[0]["Ei_MinValue"].ToString() != "")
                 {
-                    this.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString());
+                    this.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MaxValue"] != null && ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString() != "")
                 {
-                    this.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString());
+                    this.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_RegisterUp"] != null && ds.Tables[0].Rows[0]["Ei_RegisterUp"].ToString() != "")
                 {
@@ -310,7 +311,7 @@ namespace DBUtility
 			strSql.Append(" where Ei_EqID=@Ei_EqID and Ei_ItemID=@Ei_ItemID ");
 			SqlParameter[] parameters = {
 					new SqlParameter("@ItemID", SqlDbType.Int,4),
-					new SqlParameter("@Ei_addr", SqlDbType.VarChar,4),
+					new SqlParameter("@Ei_addr", SqlDbType.NVarChar,50),
 					new SqlParameter("@Ei_IuID", SqlDbType.Int,4),
 					new SqlParameter("@Ei_Number", SqlDbType.Int,4),
 					new SqlParameter("@Ei_MinValue", SqlDbType.Float,8),
@@ -409,11 +410,11 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MinValue"] != null && ds.Tables[0].Rows[0]["Ei_MinValue"].ToString() != "")
                 {
-                    model.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString());
+                    model.Ei_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MinValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_MaxValue"] != null && ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString() != "")
                 {
-                    model.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString());
+                    model.Ei_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["Ei_MaxValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["Ei_RegisterUp"] != null && ds.Tables[0].Rows[0]["Ei_RegisterUp"].ToString() != "")
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Data.SqlClient;
+using System.Globalization;
 using DBUtility;
 
 namespace DBUtility
@@ -117,19 +118,19 @@ namespace DBUtility
                 }
                 if (ds.Tables[0].Rows[0]["MI_MinArea"] != null && ds.Tables[0].Rows[0]["MI_MinArea"].ToString() != "")
                 {
-                    this.MI_MinArea = decimal.Parse(ds.Tables[0].Rows[0]["MI_MinArea"].ToString());
+                    this.MI_MinArea = decimal.Parse(ds.Tables[0].Rows[0]["MI_MinArea"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["MI_MaxArea"] != null && ds.Tables[0].Rows[0]["MI_MaxArea"].ToString() != "")
                 {
-                    this.MI_MaxArea = decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxArea"].ToString());
+                    this.MI_MaxArea = decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxArea"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["MI_MinValue"] != null && ds.Tables[0].Rows[0]["MI_MinValue"].ToString() != "")
                 {
-                    this.MI_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["MI_MinValue"].ToString());
+                    this.MI_MinValue = decimal.Parse(ds.Tables[0].Rows[0]["MI_MinValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["MI_MaxValue"] != null && ds.Tables[0].Rows[0]["MI_MaxValue"].ToString() != "")
                 {
-                    this.MI_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxValue"].ToString());
+                    this.MI_MaxValue = decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxValue"].ToString(), NumberStyles.Float);
                 }
                 if (ds.Tables[0].Rows[0]["MI_SampleFrom"] != null && ds.Tables[0].Rows[0]["MI_SampleFrom"].ToString() != "")
                 {
@@ -304,19 +305,19 @@ namespace DBUtility
 				}
 				if(ds.Tables[0].Rows[0]["MI_MinArea"]!=null && ds.Tables[0].Rows[0]["MI_MinArea"].ToString()!="")
 				{
-					model.MI_MinArea=decimal.Parse(ds.Tables[0].Rows[0]["MI_MinArea"].ToString());
+					model.MI_MinArea=decimal.Parse(ds.Tables[0].Rows[0]["MI_MinArea"].ToString(), NumberStyles.Float);
 				}
 				if(ds.Tables[0].Rows[0]["MI_MaxArea"]!=null && ds.Tables[0].Rows[0]["MI_MaxArea"].ToString()!="")
 				{
-					model.MI_MaxArea=decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxArea"].ToString());
+					model.MI_MaxArea=decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxArea"].ToString(), NumberStyles.Float);
 				}
 				if(ds.Tables[0].Rows[0]["MI_MinValue"]!=null && ds.Tables[0].Rows[0]["MI_MinValue"].ToString()!="")
 				{
-					model.MI_MinValue=decimal.Parse(ds.Tables[0].Rows[0]["MI_MinValue"].ToString());
+					model.MI_MinValue=decimal.Parse(ds.Tables[0].Rows[0]["MI_MinValue"].ToString(), NumberStyles.Float);
 				}
 				if(ds.Tables[0].Rows[0]["MI_MaxValue"]!=null && ds.Tables[0].Rows[0]["MI_MaxValue"].ToString()!="")
 				{
-					model.MI_MaxValue=decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxValue"].ToString());
+					model.MI_MaxValue=decimal.Parse(ds.Tables[0].Rows[0]["MI_MaxValue"].ToString(), NumberStyles.Float);
 				}
                 if (ds.Tables[0].Rows[0]["MI_SampleFrom"] != null && ds.Tables[0].Rows[0]["MI_SampleFrom"].ToString() != "")
                 {

@@ -19,7 +19,7 @@ namespace DBUtility
             try
             {
                 string sql = "Insert into RemoteActionLog(ActionTime,ActionCode,ActionDevice,ActionParams,ActionState,ResponseTime,ActionResult)";
-                sql += " values (@ActionTime,@ActionCode,@ActionDevice,@ActionParams,@ActionState,null,@ActionResult);";
+                sql += " values (@ActionTime,@ActionCode,@ActionDevice,@ActionParams,@ActionState,null,@ActionResult);select @@IDENTITY";
                 SqlParameter[] parameters = {
                     new SqlParameter("@ActionTime", ActionTime.ToString("yyyy-MM-dd HH:mm:ss")),
                     new SqlParameter("@ActionCode", (object)ActionCode ?? string.Empty),
@@ -29,10 +29,11 @@ namespace DBUtility
                     new SqlParameter("@ActionResult", SqlDbType.Int)};
                 parameters[4].Value = (int)ActionState;
                 parameters[5].Value = (int)ActionResult;
-                bool result = 1 == DbHelperSQL.ExecuteSql(sql, parameters);
+                object obj = DbHelperSQL.GetSingle(sql, parameters);
+                bool result = obj != null;
                 if (result)
                 {
-                    this.AutoID = DbHelperSQL.GetMaxID("AutoID", "RemoteActionLog");
+                    this.AutoID = Convert.ToInt32(obj);
                 }
                 return result;
             }

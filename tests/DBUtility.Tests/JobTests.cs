@@ -119,9 +119,13 @@ namespace DBUtility.Tests
 
             EquipItem ph = EquipItem.GetModel(eq, 1);
             ph.Ei_Number = 5;
+            ph.Ei_addr = "COM3-01";
+            ph.Ei_MinValue = 0.00001m;
             Assert.True(ph.Update(3));
             Assert.False(EquipItem.Exists(eq, 1));
-            Assert.Equal(5, EquipItem.GetModel(eq, 3).Ei_Number);
+            EquipItem updated = EquipItem.GetModel(eq, 3);
+            Assert.Equal((5, "COM3-01", 0.00001m), (updated.Ei_Number, updated.Ei_addr, updated.Ei_MinValue));
+            Assert.Equal(0.00001m, new EquipItem(eq, 3).Ei_MinValue);
             Assert.True(EquipItem.Delete(eq, 3));
             Assert.Single(EquipItem.GetList("").Tables[0].Rows);
         }
@@ -140,9 +144,11 @@ namespace DBUtility.Tests
             MonitorItem model = MonitorItem.GetModel(doId);
             Assert.Equal((2, 7), (model.MI_ItemID, model.MI_IuID.Value));
             model.MI_MaxValue = 20.5m;
+            model.MI_MinValue = 0.00001m;
             model.MI_IuID = null;
             Assert.True(model.Update());
-            Assert.Equal(20.5m, MonitorItem.GetModel(doId).MI_MaxValue);
+            Assert.Equal((20.5m, 0.00001m), (MonitorItem.GetModel(doId).MI_MaxValue, MonitorItem.GetModel(doId).MI_MinValue));
+            Assert.Equal(0.00001m, new MonitorItem(doId).MI_MinValue);
             Assert.Null(MonitorItem.GetModel(doId).MI_IuID);
             Assert.True(MonitorItem.Exists(ph));
             Assert.Equal(2, MonitorItem.GetList("").Tables[0].Rows.Count);
@@ -170,8 +176,10 @@ namespace DBUtility.Tests
             Assert.Equal((101, T1, 21.5m), (new EquipInfoData(first).Ed_ItemID, new EquipInfoData(first).Ed_DateTime, new EquipInfoData(first).Ed_Data));
             EquipInfoData model = EquipInfoData.GetModel(last);
             model.Ed_Upload = 1;
+            model.Ed_Data = 0.00001m;
             Assert.True(model.Update());
-            Assert.Equal(1, EquipInfoData.GetModel(last).Ed_Upload);
+            Assert.Equal((1, 0.00001m), (EquipInfoData.GetModel(last).Ed_Upload, EquipInfoData.GetModel(last).Ed_Data));
+            Assert.Equal(0.00001m, new EquipInfoData(last).Ed_Data);
             Assert.True(EquipInfoData.Exists(last));
             Assert.Equal(3, EquipInfoData.GetList("").Tables[0].Rows.Count);
 
