@@ -12,8 +12,8 @@ namespace DBUtility
         public static string GetConfig(string configItem,string tag)
         {
             SqlParameter[] parameters = {
-                new SqlParameter("@ConfigItem", (object)configItem ?? string.Empty),
-                new SqlParameter("@Tag", (object)tag ?? string.Empty)};
+                new SqlParameter("@ConfigItem", configItem ?? string.Empty),
+                new SqlParameter("@Tag", tag ?? string.Empty)};
             object result = DbHelperSQL.GetSingle("Select ConfigValue from Configs where ConfigItem=@ConfigItem and tag = @Tag", parameters);
             if (result == null || System.DBNull.Value.Equals(result))
             {
@@ -28,13 +28,13 @@ namespace DBUtility
         public static bool SetConfig(string configItem, string tag, string configValue)
         {
             SqlParameter[] selectParameters = {
-                new SqlParameter("@ConfigItem", (object)configItem ?? string.Empty),
-                new SqlParameter("@Tag", (object)tag ?? string.Empty)};
+                new SqlParameter("@ConfigItem", configItem ?? string.Empty),
+                new SqlParameter("@Tag", tag ?? string.Empty)};
             object result = DbHelperSQL.GetSingle("Select ConfigValue from Configs where ConfigItem=@ConfigItem and Tag = @Tag", selectParameters);
             SqlParameter[] parameters = {
-                new SqlParameter("@ConfigItem", (object)configItem ?? string.Empty),
-                new SqlParameter("@ConfigValue", (object)configValue ?? string.Empty),
-                new SqlParameter("@Tag", (object)tag ?? string.Empty)};
+                new SqlParameter("@ConfigItem", configItem ?? string.Empty),
+                new SqlParameter("@ConfigValue", configValue ?? string.Empty),
+                new SqlParameter("@Tag", tag ?? string.Empty)};
             if (result == null || System.DBNull.Value.Equals(result))
             {
                 return 1 == DbHelperSQL.ExecuteSql("Insert into Configs(ConfigItem,ConfigValue, tag) values (@ConfigItem,@ConfigValue,@Tag);", parameters);

@@ -63,7 +63,7 @@ namespace DBUtility
             // A null MeasureGuid is stored as an empty string, never as a database NULL. Readers
             // then get back "" rather than null.
             SqlParameter[] parameters = {
-                    new SqlParameter("@MeasureGuid", (object)this.MeasureGuid ?? string.Empty)
+                    new SqlParameter("@MeasureGuid", this.MeasureGuid ?? string.Empty)
                     };
             // Returns true only when exactly one row was inserted. Any other count gives false.
             return (1 == DBUtility.DbHelperSQL.ExecuteSql(sql, parameters));

@@ -61,7 +61,7 @@ namespace DBUtility
                                          );
             // A null MeasureGuid is stored as an empty string instead of NULL.
             SqlParameter[] parameters = {
-                    new SqlParameter("@MeasureGuid", (object)this.MeasureGuid ?? string.Empty)
+                    new SqlParameter("@MeasureGuid", this.MeasureGuid ?? string.Empty)
                     };
             // Returns true only when exactly one row was inserted.
             return (1 == DBUtility.DbHelperSQL.ExecuteSql(sql, parameters));

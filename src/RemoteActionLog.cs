@@ -22,9 +22,9 @@ namespace DBUtility
                 sql += " values (@ActionTime,@ActionCode,@ActionDevice,@ActionParams,@ActionState,null,@ActionResult);select @@IDENTITY";
                 SqlParameter[] parameters = {
                     new SqlParameter("@ActionTime", ActionTime.ToString("yyyy-MM-dd HH:mm:ss")),
-                    new SqlParameter("@ActionCode", (object)ActionCode ?? string.Empty),
-                    new SqlParameter("@ActionDevice", (object)ActionDevice ?? string.Empty),
-                    new SqlParameter("@ActionParams", (object)ActionParams ?? string.Empty),
+                    new SqlParameter("@ActionCode", ActionCode ?? string.Empty),
+                    new SqlParameter("@ActionDevice", ActionDevice ?? string.Empty),
+                    new SqlParameter("@ActionParams", ActionParams ?? string.Empty),
                     new SqlParameter("@ActionState", SqlDbType.Int),
                     new SqlParameter("@ActionResult", SqlDbType.Int)};
                 parameters[4].Value = (int)ActionState;
