@@ -44,7 +44,7 @@ namespace DBUtility
 
             // If a property is added to this class, it must also be added here, or copies will
             // silently carry the default value for it.
-            DisplayDataResult cpy = new DisplayDataResult
+            return new DisplayDataResult
            {
                ItemID=this.ItemID,
                Data = this.Data,
@@ -57,8 +57,6 @@ namespace DBUtility
                LineK = this.LineK,
                LineB = this.LineB,
            };
-           
-            return cpy;
         }
     }
 }

@@ -297,8 +297,7 @@ namespace DBUtility
                 }
                 if(strIsSelect!="")
                 {
-                   string temp= strIsSelect.TrimEnd(',');
-                   strSql.Append(" and item.item_id in(" + temp + ")");
+                   strSql.Append(" and item.item_id in(" + strIsSelect.TrimEnd(',') + ")");
                 }
                 else
                 { 

@@ -674,9 +674,7 @@ namespace DBUtility
             #endregion
 
             StringBuilder strSql = new StringBuilder();
-            string mutiSql;
             string displaySql = " RealTimeData.rd_datetime as '日期',";
-            string tableSql = "";
             string format = @"max((case rd_itemid when '{0}' then {1} else null end)) as '{2}{3}',";
             foreach (DataRow dr in ds.Tables[0].Rows)
             {
@@ -694,13 +692,10 @@ namespace DBUtility
                     displaySql += string.Format(format, dr["item_id"].ToString(), "rd_data", dr["item_name"].ToString(), unit);
                 }
             }
-            mutiSql = displaySql;
-
-            displaySql = mutiSql.TrimEnd(',');
+            displaySql = displaySql.TrimEnd(',');
             strSql.Append("select distinct ");
             strSql.Append(displaySql);
             strSql.Append(" from RealTimeData ");
-            strSql.Append(tableSql);
             if (sqlwhere != "")
             {
                 strSql.Append(" where " + sqlwhere);
