@@ -510,13 +510,13 @@ namespace DBUtility
 		/// <summary>
 		/// 获得某设备某指标的配置记录
 		/// </summary>
-		public static DataSet GetEquipItemData(int itemId,int protocolid)
+		public static DataSet GetEquipItemData(int itemId,int eqid)
 		{
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("select * ");
 			strSql.Append(" FROM [EquipItem] ");
 			strSql.Append(" where  Ei_ItemID="+itemId);
-			strSql.Append(" and Ei_EqID="+protocolid);
+			strSql.Append(" and Ei_EqID="+eqid);
 
 			return DbHelperSQL.Query(strSql.ToString());
 		}

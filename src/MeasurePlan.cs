@@ -64,11 +64,11 @@ namespace DBUtility
                     plan.StartMinute = Convert.ToInt32(rs.Tables[0].Rows[i]["StartMinute"]);
                     plan.MeasureChannel = (MeasureChannelEn)Enum.ToObject(typeof(MeasureChannelEn), rs.Tables[0].Rows[i]["MeasureChannel"]);
                     string items = rs.Tables[0].Rows[i]["MeaItems"].ToString();
-                    string[] itemNames = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] itemIds = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     plan.MeasurItems = new List<Element>();
-                    foreach (string itemName in itemNames)
+                    foreach (string itemId in itemIds)
                     {
-                        Element ele = new Element(int.Parse(itemName));
+                        Element ele = new Element(int.Parse(itemId));
                         if (!string.IsNullOrEmpty(ele.ElementName)) plan.MeasurItems.Add(ele);
                     }
                     plans.Add(plan);
@@ -91,11 +91,11 @@ namespace DBUtility
                     plan.StartDate = Convert.ToDateTime(rs.Tables[0].Rows[i]["StartDate"]);
                     plan.MeasureChannel = (MeasureChannelEn)Enum.ToObject(typeof(MeasureChannelEn), rs.Tables[0].Rows[i]["MeasureChannel"]);
                     string items = rs.Tables[0].Rows[i]["MeaItems"].ToString();
-                    string[] itemNames = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] itemIds = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     plan.MeasurItems = new List<Element>();
-                    foreach (string itemName in itemNames)
+                    foreach (string itemId in itemIds)
                     {
-                        Element ele = new Element(int.Parse(itemName));
+                        Element ele = new Element(int.Parse(itemId));
                         if (!string.IsNullOrEmpty(ele.ElementName)) plan.MeasurItems.Add(ele);
                     }
                     plans.Add(plan);
@@ -118,11 +118,11 @@ namespace DBUtility
                     plan.StartDate = Convert.ToDateTime(rs.Tables[0].Rows[i]["StartDate"]);
                     plan.MeasureChannel = (MeasureChannelEn)Enum.ToObject(typeof(MeasureChannelEn), rs.Tables[0].Rows[i]["MeasureChannel"]);
                     string items = rs.Tables[0].Rows[i]["MeaItems"].ToString();
-                    string[] itemNames = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] itemIds = items.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     plan.MeasurItems = new List<Element>();
-                    foreach (string itemName in itemNames)
+                    foreach (string itemId in itemIds)
                     {
-                        Element ele = new Element(int.Parse(itemName));
+                        Element ele = new Element(int.Parse(itemId));
                         if (!string.IsNullOrEmpty(ele.ElementName)) plan.MeasurItems.Add(ele);
                     }
                     plans.Add(plan);

@@ -37,17 +37,17 @@ namespace DBUtility
         /// </summary>
         public QualityData_Auto CopyToAuto()
         {
-            QualityData_Auto hd = new QualityData_Auto();
-            hd.Rd_ItemID = this.Rd_ItemID;
-            hd.ActionToDo = this.ActionToDo;
-            hd.Rd_Data = this.Rd_Data;
-            hd.MeasureGuid = this.MeasureGuid;
-            hd.OrderFrom = OrderFrom;
-            hd.Rd_DateTime = this.Rd_DateTime;
-            hd.Rd_Standard = this.Rd_Standard;
-            hd.Rd_Type = this.Rd_Type;
-            hd.UploadFlag = this.UploadFlag;
-            return hd;
+            QualityData_Auto auto = new QualityData_Auto();
+            auto.Rd_ItemID = this.Rd_ItemID;
+            auto.ActionToDo = this.ActionToDo;
+            auto.Rd_Data = this.Rd_Data;
+            auto.MeasureGuid = this.MeasureGuid;
+            auto.OrderFrom = OrderFrom;
+            auto.Rd_DateTime = this.Rd_DateTime;
+            auto.Rd_Standard = this.Rd_Standard;
+            auto.Rd_Type = this.Rd_Type;
+            auto.UploadFlag = this.UploadFlag;
+            return auto;
         }
 
         private string sqlFormat = "Insert into QualityData_HD([Rd_ItemID],[Rd_DateTime],[Rd_Data],[Rd_Standard],[Rd_Type],[UploadFlag],MeasureGuid,OrderFrom,ActionToDo) values ({0},'{1}','{2}','{3}','{4}','{5}',@MeasureGuid,{7},{8});";

@@ -388,11 +388,11 @@ namespace DBUtility
         /// </summary>
         public static float GetItemLastValue(int itemid)
         {
-            string lastData = "Select top 1 rd_data from RealTimeData where Rd_ItemID=@Rd_ItemID order by Rd_DateTime desc";
+            string sql = "Select top 1 rd_data from RealTimeData where Rd_ItemID=@Rd_ItemID order by Rd_DateTime desc";
             SqlParameter[] parameters = {
 					new SqlParameter("@Rd_ItemID", SqlDbType.Int,4)			};
             parameters[0].Value = itemid;
-            object obj = DbHelperSQL.GetSingle(lastData, parameters);
+            object obj = DbHelperSQL.GetSingle(sql, parameters);
             if (obj != null)
             {
                 return Convert.ToSingle(obj);
