@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DBUtility.Tests
 {
-    /// <summary>One test a job of JOBS.md, through the library as a caller uses it.</summary>
+    /// <summary>One test for each job the library offers, through the library as a caller uses it.</summary>
     public class JobTests : DbTest
     {
         static readonly DateTime T1 = new DateTime(2026, 3, 1, 8, 0, 0);
